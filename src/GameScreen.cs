@@ -108,7 +108,8 @@ namespace Plaid
                     {
                         // Stop the previous sound so only one effect plays at a time.
                         if (seInstance != null) seInstance.Stop();
-                        seInstance = game.antPop.Play();
+                        seInstance = game.antPop.CreateInstance();
+                        seInstance.Play();
                     }
                 }
 
@@ -186,7 +187,8 @@ namespace Plaid
 
             setPlayerColorToMax();
             if (seInstance != null) seInstance.Stop();
-            seInstance = game.fade.Play();
+            seInstance = game.fade.CreateInstance();
+            seInstance.Play();
         }
 
         /// <summary>
