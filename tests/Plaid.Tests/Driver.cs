@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
-using Plaid;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -16,12 +15,58 @@ namespace Plaid.Tests
     sealed class Driver : IDisposable
     {
         public readonly PlaidGame game = new PlaidGame();
-        static readonly MethodInfo setKeys = typeof(Keyboard).GetMethod("SetKeys", BindingFlags.NonPublic | BindingFlags.Static);
+        const BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+        static readonly MethodInfo setKeys = typeof(Keyboard).GetMethod("SetKeys", hidden);
 
         public Driver()
         {
             Hold();
+            // One Update and one Draw a Tick.
+            game.IsFixedTimeStep = false;
             game.RunOneFrame();
+        }
+
+        public static object Field(object owner, string name)
+        {
+            return owner.GetType().GetField(name, hidden).GetValue(owner);
+        }
+
+        public GameScreen Play
+        {
+            get { return (GameScreen)game.currentScreen; }
+        }
+
+        public object Menu
+        {
+            get { return Field(Play, "levelOverMenu"); }
+        }
+
+        public Vector2 Location
+        {
+            get { return (Vector2)Field(Play, "playerLocation"); }
+            set { typeof(GameScreen).GetField("playerLocation", hidden).SetValue(Play, value); }
+        }
+
+        public bool Exiting
+        {
+            get
+            {
+                object platform = Field(game, "Platform");
+                return (int)Field(platform, "_isExiting") > 0;
+            }
+        }
+
+        /// <summary>
+        /// Widths of the first columns of the loaded plaid.
+        /// </summary>
+        public int[] Columns(int count)
+        {
+            int[] widths = new int[count];
+            for (int i = 0; i < count; i++)
+            {
+                widths[i] = game.plaidLevel[i, 0].width;
+            }
+            return widths;
         }
 
         public void Hold(params Keys[] keys)
@@ -40,12 +85,28 @@ namespace Plaid.Tests
             game.Tick();
         }
 
-        public bool Exiting
+        /// <summary>
+        /// Puts a gamepad with these buttons down, after one with none, where Input keeps its
+        /// states, and updates the current screen with them.
+        /// </summary>
+        public void Pad(params Buttons[] buttons)
         {
-            get
+            typeof(Input).GetField("oldGamepadState", hidden).SetValue(null, new GamePadState());
+            typeof(Input).GetField("newGamepadState", hidden).SetValue(null,
+                new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, buttons));
+            game.currentScreen.Update(game.gameTime);
+        }
+
+        /// <summary>
+        /// Puts all the ants in the highlighted cell and runs frames until a menu opens.
+        /// </summary>
+        public void Win()
+        {
+            PlaidSizeAndColor cell = game.plaidLevel[(int)Location.X, (int)Location.Y];
+            game.ants = new AntList(new Rectangle(cell.X, cell.Y, cell.width, cell.height));
+            for (int i = 0; i < 60 && Menu == null; i++)
             {
-                object platform = typeof(Game).GetField("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
-                return (int)platform.GetType().GetField("_isExiting", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(platform) > 0;
+                game.Tick();
             }
         }
 
