@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Threading;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
@@ -85,14 +86,14 @@ namespace Plaid.Tests
                 d.Press(Keys.Left);
                 Assert.Equal(9, d.game.randomLevelIndex);
                 AssertLoaded(d, d.game.savedLevels[9]);
-                var old = d.game.savedLevels[9];
+                List<PlaidSizeAndColor> old = d.game.savedLevels[9];
                 d.Press(Keys.Space);
                 Assert.NotSame(old, d.game.savedLevels[9]);
                 AssertLoaded(d, d.game.savedLevels[9]);
             }
         }
 
-        static void AssertLoaded(Driver d, System.Collections.Generic.List<PlaidSizeAndColor> layout)
+        static void AssertLoaded(Driver d, List<PlaidSizeAndColor> layout)
         {
             for (int i = 0; i < layout.Count; i++)
             {
@@ -265,7 +266,7 @@ namespace Plaid.Tests
                 d.Pad(Buttons.DPadDown);
                 d.Pad(Buttons.DPadRight);
                 Assert.Equal(1, d.game.randomLevelIndex);
-                var old = d.game.savedLevels[1];
+                List<PlaidSizeAndColor> old = d.game.savedLevels[1];
                 d.Pad(Buttons.A);
                 Assert.NotSame(old, d.game.savedLevels[1]);
                 d.Pad(Buttons.Start);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -35,7 +36,7 @@ namespace Plaid.Tests
                 for (int n = 0; n < 200; n++)
                 {
                     d.game.loadNewRandomLayout();
-                    var layout = d.game.savedLevels[d.game.randomLevelIndex];
+                    List<PlaidSizeAndColor> layout = d.game.savedLevels[d.game.randomLevelIndex];
                     Assert.InRange(layout.Count, 3, 6);
                     for (int i = 1; i < layout.Count; i++)
                     {
