@@ -310,9 +310,9 @@ namespace Plaid
 
         private String TimeSpanToString(TimeSpan span)
         {
-            // Fields are not padded, and only the first digit of Milliseconds is kept; 1 min 5 s
-            // 250 ms gives "0:1:5:2".
-            return span.Hours + ":" + span.Minutes + ":" + span.Seconds + ":" + span.Milliseconds.ToString().Substring(0, 1);
+            // Fields are not padded, and the last one is tenths of a second; 1 min 5 s 250 ms
+            // gives "0:1:5:2".
+            return span.Hours + ":" + span.Minutes + ":" + span.Seconds + ":" + (span.Milliseconds / 100);
         }
 
         public void restartLevel()

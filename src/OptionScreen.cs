@@ -50,14 +50,16 @@ namespace Plaid
         public override void Update(GameTime gameTime)
         {
             // Enum comparisons use the underlying ints; movement is clamped to 0 through
-            // options.Count - 1 with no wrap.
+            // options.Count - 1 with no wrap. Moving onto a level option loads its choice.
             if ((Input.KeyTapped(Microsoft.Xna.Framework.Input.Keys.Up) || Input.UpTapped()) && optionSelected > 0)
             {
                 optionSelected = optionSelected - 1;
+                if (optionSelected == MainOptions.STORY_MODE) game.loadSelectedScreen(levelNumber);
             }
             if ((Input.KeyTapped(Microsoft.Xna.Framework.Input.Keys.Down) || Input.DownTapped()) && (int)optionSelected < options.Count - 1)
             {
                 optionSelected = optionSelected + 1;
+                if (optionSelected == MainOptions.RANDOM_LEVEL) game.loadRandomLayout();
             }
 
             // Left and right act on whichever option is highlighted after this frame's up or down
@@ -73,8 +75,7 @@ namespace Plaid
                 else
                 {
                     game.gameState = GameState.GAMEPLAY_SCREEN;
-                    // The new GameScreen plays whatever the game last loaded through the level or
-                    // layout selection below.
+                    // The new GameScreen plays whatever the highlighted option last loaded.
                     game.currentScreen = new GameScreen(game);
                 }
             }
