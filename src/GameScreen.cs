@@ -44,7 +44,7 @@ namespace Plaid
 
             // The value is the share of ants already removed, so over 50 wins. It is checked
             // before the time limit, so a win and a timeout in the same frame count as a win.
-            if (getPercentageOfAntsLeft() > 50 && !paused)
+            if (getPercentageOfAntsLeft() > PlaidGame.goalPercentage && !paused)
             {
                 levelOverMenu = new WinMenu(this, game.Content);
                 paused = true;
@@ -209,7 +209,8 @@ namespace Plaid
         private void setAreaOfPlayBasedOnCurrentPlaid()
         {
             Viewport view = game.GraphicsDevice.Viewport;
-            areaOfPlay = new Rectangle(view.Width / 2 - 250, view.Height / 2 - 250, 500, 500);
+            areaOfPlay = new Rectangle(view.Width / 2 - PlaidGame.sizeOfPlayArea / 2, view.Height / 2 - PlaidGame.sizeOfPlayArea / 2,
+                PlaidGame.sizeOfPlayArea, PlaidGame.sizeOfPlayArea);
 
             int sum = 0;
             bool leftStatic = false, rightStatic = false;
@@ -278,7 +279,7 @@ namespace Plaid
             game.spriteBatch.Begin();
             SpriteFont font = game.Content.Load<SpriteFont>("Font");
             double percentage = getPercentageOfAntsLeft();
-            string percentageStr = Math.Round(percentage, 1) + "% of " + 50 + "% - Total Percentage";
+            string percentageStr = Math.Round(percentage, 1) + "% of " + PlaidGame.goalPercentage + "% - Total Percentage";
             string timeStr = TimeSpanToString(totalGameTime) + " - Total Time";
             string goalStr = TimeSpanToString(game.goalTime) + " - Time";
             Vector2 percentageLoc = new Vector2(areaOfPlay.X + areaOfPlay.Width + 10, areaOfPlay.Y);
@@ -291,7 +292,7 @@ namespace Plaid
             }
 
             Color percentageColor = Color.White;
-            if (percentage > 50)
+            if (percentage > PlaidGame.goalPercentage)
             {
                 percentageColor = Color.Blue;
             }

@@ -265,8 +265,7 @@ namespace Plaid
         }
 
         /// <summary>
-        /// Stripe widths total 140. The last width is goalPercentage, so changing the goal also
-        /// changes this layout.
+        /// Stripe widths total 140.
         /// </summary>
         private static List<PlaidSizeAndColor> createLayout2()
         {
@@ -276,7 +275,7 @@ namespace Plaid
             layout.Add(new PlaidSizeAndColor(20, Color.WhiteSmoke));
             layout.Add(new PlaidSizeAndColor(15, Color.Khaki));
             layout.Add(new PlaidSizeAndColor(20, Color.WhiteSmoke));
-            layout.Add(new PlaidSizeAndColor(goalPercentage, Color.Khaki));
+            layout.Add(new PlaidSizeAndColor(50, Color.Khaki));
             return layout;
         }
         /// <summary>
@@ -334,7 +333,7 @@ namespace Plaid
         {
             // Returns 1 to 8. Only 1 and 2 are fixed layouts, so 3 to 8 give a fresh random
             // layout.
-            int level = rng.Next(8);            
+            int level = rng.Next(OptionScreen.totalNumberOfLevels);
             level++;
             return level;
         }
