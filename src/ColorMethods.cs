@@ -65,31 +65,31 @@ namespace Plaid
             int colorR = currentColor.R;
             int colorG = currentColor.G;
             int colorB = currentColor.B;
-            moveTowardDestintation(destinationColor.R, ref colorR);
-            moveTowardDestintation(destinationColor.G, ref colorG);
-            moveTowardDestintation(destinationColor.B, ref colorB);
+            moveTowardDestination(destinationColor.R, ref colorR);
+            moveTowardDestination(destinationColor.G, ref colorG);
+            moveTowardDestination(destinationColor.B, ref colorB);
             return new Color((byte)colorR,(byte)colorG,(byte)colorB);
         }
         /// <summary>
         /// Moves one channel 10 toward the target and clamps so it never overshoots. From 0 to 255
         /// takes 26 calls. An equal value goes up 10 and is clamped straight back.
         /// </summary>
-        private static void moveTowardDestintation(byte destinationColor, ref int rgbIndex)
+        private static void moveTowardDestination(byte destinationColor, ref int rgbValue)
         {
-            if (rgbIndex > destinationColor)
+            if (rgbValue > destinationColor)
             {
-                rgbIndex = rgbIndex - 10;
-                if (rgbIndex < destinationColor)
+                rgbValue = rgbValue - 10;
+                if (rgbValue < destinationColor)
                 {
-                    rgbIndex = destinationColor;
+                    rgbValue = destinationColor;
                 }
             }
             else
             {
-                rgbIndex = rgbIndex + 10;
-                if (rgbIndex > destinationColor)
+                rgbValue = rgbValue + 10;
+                if (rgbValue > destinationColor)
                 {
-                    rgbIndex = destinationColor;
+                    rgbValue = destinationColor;
                 }
             }
         }

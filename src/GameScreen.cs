@@ -42,9 +42,9 @@ namespace Plaid
         public override void Update(GameTime gameTime)
         {
 
-            // The value is the share of ants already removed, so over 50 wins. It is checked
-            // before the time limit, so a win and a timeout in the same frame count as a win.
-            if (getPercentageOfAntsLeft() > PlaidGame.goalPercentage && !paused)
+            // Squashing over goalPercentage percent of the ants wins. It is checked before the
+            // time limit, so a win and a timeout in the same frame count as a win.
+            if (getPercentageOfAntsKilled() > PlaidGame.goalPercentage && !paused)
             {
                 levelOverMenu = new WinMenu(this, game.Content);
                 paused = true;
@@ -278,7 +278,7 @@ namespace Plaid
         {
             game.spriteBatch.Begin();
             SpriteFont font = game.Content.Load<SpriteFont>("Font");
-            double percentage = getPercentageOfAntsLeft();
+            double percentage = getPercentageOfAntsKilled();
             string percentageStr = Math.Round(percentage, 1) + "% of " + PlaidGame.goalPercentage + "% - Total Percentage";
             string timeStr = TimeSpanToString(totalGameTime) + " - Total Time";
             string goalStr = TimeSpanToString(game.goalTime) + " - Time";
@@ -304,7 +304,7 @@ namespace Plaid
             game.spriteBatch.End();
         }
 
-        private double getPercentageOfAntsLeft()
+        private double getPercentageOfAntsKilled()
         {
             return 100 - (game.ants.getPercentOfAntsLeft() * 100);
         }

@@ -154,7 +154,7 @@ namespace Plaid
 
                 int totalSize = getTotalSizeOfTemplate(iLevel);
 
-                int verticalOffest = (int)location.Y;
+                int verticalOffset = (int)location.Y;
 
                 for (int j = 0; j < iLevel.Count; j++)
                 {
@@ -175,13 +175,13 @@ namespace Plaid
 
                         ratio = ((float)iLevel[k].width) / totalSize;
                         int length = (int)System.Math.Floor(ratio * size);
-                        Rectangle r = new Rectangle(horizontalOffset, verticalOffest, length, thickness);
+                        Rectangle r = new Rectangle(horizontalOffset, verticalOffset, length, thickness);
 
                         game.spriteBatch.Draw(game.pixel, r, color);
 
                         horizontalOffset += length;
                     }
-                    verticalOffest += thickness;
+                    verticalOffset += thickness;
                 }
             }
 
