@@ -295,7 +295,7 @@ namespace Plaid
         private static List<PlaidSizeAndColor> createRandomLayout()
         {
             // Next's upper bound is exclusive: 3 to 6 stripes, drawn from 2 or 3 colours.
-            int numberOfColors = rng.Next(3, 7);
+            int numberOfStripes = rng.Next(3, 7);
             List<PlaidSizeAndColor> layout = new List<PlaidSizeAndColor>();
             List<Color> colors = new List<Color>();
             int numOfColors = rng.Next(2, 4);
@@ -308,11 +308,11 @@ namespace Plaid
             // With two colours and an odd stripe count, strict alternation forces the last stripe
             // to match the first. The reroll loop below could then never finish, so the count is
             // made even.
-            if (PlaidGame.IsOdd(numberOfColors) && colors.Count == 2)
+            if (PlaidGame.IsOdd(numberOfStripes) && colors.Count == 2)
             {
-                numberOfColors = numberOfColors + 1;          //too many numbers?  make it one more
+                numberOfStripes = numberOfStripes + 1;          //too many numbers?  make it one more
             }
-            for (int i = 0; i < numberOfColors; i++)
+            for (int i = 0; i < numberOfStripes; i++)
             {
                 // Widths range from 3 to 79 pixels.
                 int width = PlaidGame.rng.Next(3, 80);
@@ -320,7 +320,7 @@ namespace Plaid
                 // Rerolls until the stripe differs from the previous one and, for the last stripe,
                 // from the first. This keeps neighbouring stripes apart even where the layout
                 // wraps around.
-                while ((layout.Count >= 1 && color == layout[i - 1].color) || (i == numberOfColors - 1 && color == layout[0].color))
+                while ((layout.Count >= 1 && color == layout[i - 1].color) || (i == numberOfStripes - 1 && color == layout[0].color))
                 {
                     color = colors[rng.Next(colors.Count)];   //two of the same colors next to each other?  make it different
                 }
