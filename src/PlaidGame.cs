@@ -182,7 +182,6 @@ namespace Plaid
         {
             // Input is refreshed before any screen updates, so screens read this frame's input.
             Input.UpdateStates();
-            GamePadState keyboardState = GamePad.GetState(PlayerIndex.One);
             // A state not listed here gets no screen update.
             switch (gameState)
             {
