@@ -33,7 +33,7 @@ namespace Plaid
             game.ants = new AntList(areaOfPlay);
             resetDefaultPlayerLocation();
             // Time is measured from this moment, so totalGameTime starts at zero for each level.
-            levelStartTime = new TimeSpan(game.gameTime.TotalGameTime.Ticks);
+            levelStartTime = game.gameTime.TotalGameTime;
             totalGameTime = new TimeSpan();
             totalTimePaused = new TimeSpan();
             optionsFont = game.Content.Load<SpriteFont>("Options");
@@ -68,7 +68,7 @@ namespace Plaid
                 levelStartTime += totalTimePaused;
 
                 //refresh the time the level was played
-                totalGameTime = new TimeSpan(gameTime.TotalGameTime.Ticks - levelStartTime.Ticks);
+                totalGameTime = gameTime.TotalGameTime - levelStartTime;
 
                 //reset the amount of time paused since the last tick
                 totalTimePaused = new TimeSpan();
